@@ -163,6 +163,7 @@ public class Store : MonoBehaviour
         GameManager.instance.mouseHold = true;
         // The item's first art sprite becomes the held cursor sprite.
         GameManager.instance.held = data.shopItems[buttonNum].art[0];
+        MouseIconSetter.instance.SetSprite(GameManager.instance.held);
         GameManager.instance.heldNum = buttonNum;
         BitWalletValueText.text = wallet.ToString();
     }
