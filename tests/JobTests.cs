@@ -197,8 +197,7 @@ public class JobTests : Play
     [Fact]
     public void Bugs_bite_the_wires_they_find_then_the_core()
     {
-        Start("press Play");
-        PlaceAndWireServer();
+        Start("press Play", "wait 10", "key Alpha1", "wait 0.2", "click 500 100", "key Alpha2", "wait 0.2", "click 500 500", "click 500 100", "wait 0.2");
         GameObject bug = Bug(2, -6);
         Wire wire = Get<Wire>("Wire(Clone)");
         Do("wait 0.1");

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -50,8 +49,4 @@ public abstract class Play
         for (int i = 0; i < seconds / Player.FrameTime && !condition(); i++) Do("wait 0.02");
         Assert.True(condition());
     }
-
-    // Places a server at (0, -4) and wires it to the core.
-    protected static void PlaceAndWireServer() =>
-        Do("wait 10", "key Alpha1", "wait 0.2", "click 500 100", "key Alpha2", "wait 0.2", "click 500 500", "click 500 100", "wait 0.2");
 }
