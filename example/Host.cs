@@ -36,13 +36,14 @@ public static class Host
         string arg = string.Join(" ", words.Skip(1));
         float[] numbers = words.Skip(1).Select(w => float.TryParse(w, NumberStyles.Float, CultureInfo.InvariantCulture, out float n) ? n : float.NaN).ToArray();
         bool point = numbers.Length == 2 && !numbers.Any(float.IsNaN), number = numbers.Length == 1 && !float.IsNaN(numbers[0]);
-        if (point) Input.MoveMouse(numbers[0], numbers[1]);
         switch (words[0])
         {
             case "move" when point:
+                Input.MoveMouse(numbers[0], numbers[1]);
                 Frames(1);
                 break;
             case "click" when point:
+                Input.MoveMouse(numbers[0], numbers[1]);
                 Frames(1);
                 Input.PressMouseButton(0);
                 Frames(1);
@@ -50,6 +51,7 @@ public static class Host
                 Frames(1);
                 break;
             case "down" when point:
+                Input.MoveMouse(numbers[0], numbers[1]);
                 Input.PressMouseButton(0);
                 Frames(1);
                 break;

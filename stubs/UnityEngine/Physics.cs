@@ -80,7 +80,7 @@ namespace UnityEngine
     {
         // Layer 2 is Ignore Raycast; triggers are hit.
         static System.Collections.Generic.IEnumerable<BoxCollider2D> Hittable() =>
-            Player.components.OfType<BoxCollider2D>().Where(c => !c.destroyed && c.enabled && c.awoken && c.gameObject.layer != 2 && c.gameObject.activeInHierarchy);
+            Player.components.OfType<BoxCollider2D>().Where(c => Player.Running(c) && c.gameObject.layer != 2);
 
         // With a zero direction: the first collider, in creation order, that contains the point.
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) =>
