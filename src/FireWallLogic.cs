@@ -51,6 +51,10 @@ public class FirewallLogic : MonoBehaviour
     {
         CanStartFirewall = false;
         FirewallPS.Stop();
+        // Later clicks' stops are dropped so they can't close the next window, and Update goes back
+        // to the prefab's particle system, as in Start, since the firewall destroys itself.
+        CancelInvoke("StopFireWallCreation");
+        FirewallPS = FirewallPrefab.GetComponent<ParticleSystem>();
     }
 
     public void StartFireWallCreation()

@@ -67,14 +67,17 @@ public class Node : MonoBehaviour
             nodeRef = 4;
         }
 
-        if(Input.GetKeyUp(KeyCode.J))
-        {
-            TakeDamage(10);
-        }
-
         if(nodeType == NodeType.Core)
         {
             Pulse();
+        }
+    }
+
+    private void Update()
+    {
+        if(Input.GetKeyUp(KeyCode.J))
+        {
+            TakeDamage(10);
         }
     }
 

@@ -143,15 +143,21 @@ public class JobTests : Play
     [Fact]
     public void Drawing_a_firewall_follows_the_held_mouse_for_a_second()
     {
-        Start("press Play", "press DrawFirewall", "down 700 700");
+        Start("press Play", "wait 0.02", "press DrawFirewall", "down 700 700");
         GameObject wall = Find("Firewall(Clone)");
         Assert.True(wall.GetComponent<ParticleSystem>().isPlaying);
         Do("move 800 600");
         Assert.Equal(new Vector2(3, 1), (Vector2)wall.transform.position);
         Do("up");
         Assert.False(wall.GetComponent<ParticleSystem>().isPlaying);
-        Do("wait 1", "down 300 300", "up");
-        Assert.Equal(1, Count("Firewall(Clone)"));
+        Do("wait 0.5", "click 600 600", "wait 0.5", "down 300 300", "up");
+        Assert.Equal(2, Count("Firewall(Clone)"));
+        // The second click's stop must not close a window opened after the first one closed.
+        Do("press DrawFirewall", "down 300 300", "wait 0.5", "move 200 200");
+        Assert.Equal(new Vector2(-3, -3), (Vector2)Player.Objects.Last(o => o.name == "Firewall(Clone)").transform.position);
+        Do("up", "wait 6", "press DrawFirewall", "wait 0.1");
+        Assert.Equal(0, Count("Firewall(Clone)"));
+        Assert.DoesNotContain("exception", output.ToString());
     }
 
     [Fact]

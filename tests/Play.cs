@@ -18,6 +18,7 @@ public abstract class Play
     {
         output = new StringWriter();
         Console.SetOut(output);
+        Console.SetError(output);
         Host.Start();
         Do(commands);
     }

@@ -54,8 +54,19 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public void Play() { Check(); isPlaying = true; }
+        public void Stop() { Check(); isPlaying = false; }
+
+        // As in Unity, a destroyed particle system throws when it is used.
+        void Check()
+        {
+            if (destroyed) throw new MissingReferenceException($"{GetType().Name} of {owner.name} is used after it was destroyed");
+        }
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 
     // A 1000 x 1000 pixel screen: its centre is the camera's position, half its height is
