@@ -258,10 +258,10 @@ public class GameManager : MonoBehaviour
 
         // Only the first collider on the line is examined. A Node or Core other than the target
         // blocks the wire, and anything else lets it through. Wires on layer 2 are never hit.
-        RaycastHit2D fix = Physics2D.Linecast(pos1, pos2);      //raycast (raycast isnt effective and so we need to use the line cast which is an extension of the raycast)
-        Debug.Log(fix.transform.gameObject.name);       //so that we can see what we are hitting in a moment
+        RaycastHit2D hit = Physics2D.Linecast(pos1, pos2);      //raycast (raycast isnt effective and so we need to use the line cast which is an extension of the raycast)
+        Debug.Log(hit.transform.gameObject.name);       //so that we can see what we are hitting in a moment
         //checking if the tag of the object hit is tagged node but isnt the one that the player wants to go to, if so then the wire is blocked
-        if((fix.transform.gameObject.tag == "Node" || fix.transform.gameObject.tag == "Core") && fix.transform.gameObject != currentOverObject)     
+        if((hit.transform.gameObject.tag == "Node" || hit.transform.gameObject.tag == "Core") && hit.transform.gameObject != currentOverObject)     
         {
             unblocker = false;
         }
@@ -408,7 +408,7 @@ public class GameManager : MonoBehaviour
         }
 
         //turning it into degrees from radians
-        angle = 57.29578f * Mathf.Atan(angle);
+        angle = Mathf.Rad2Deg * Mathf.Atan(angle);
 
         //rotating the object in the angle that we just calculated
         bc.transform.Rotate(0f, 0f, angle);
