@@ -10,7 +10,7 @@ public class CoreHealthSpriteSetter : MonoBehaviour
     public SpriteAnimator SA;
     public Node CoreNode;
     public int HealthINT;
-    public bool X;
+    public bool AnimationStarted;
     void Start()
     {
         HealthINT = 5;
@@ -35,12 +35,12 @@ public class CoreHealthSpriteSetter : MonoBehaviour
                 gameObject.GetComponent<CoreHealthSpriteSetter>().enabled = false;
                 break;
             case 1:
-                // X makes the animation start only once.
-                if(!X)
+                // AnimationStarted makes the animation start only once.
+                if(!AnimationStarted)
                 {
                     SA.enabled = enabled;
                     SA.StartAnimation();
-                    X = true;
+                    AnimationStarted = true;
                 }
                 CoreSpriteRender.sprite = HealthSprites[4];
                 break;

@@ -4,7 +4,7 @@ public class SpriteAnimator : MonoBehaviour
 {
     public Sprite[] SpriteSheet;
     public bool PlayOnce;
-    private SpriteRenderer I;
+    private SpriteRenderer SR;
 
 
     private int TotalFrames, CurrentFrame;
@@ -14,7 +14,7 @@ public class SpriteAnimator : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        I = GetComponent<SpriteRenderer>();
+        SR = GetComponent<SpriteRenderer>();
         CurrentFrame = 0;
 
         // Index of the last frame, not the frame count.
@@ -27,7 +27,7 @@ public class SpriteAnimator : MonoBehaviour
     {
         // A disabled animator restarts from its first frame when it is enabled again.
         CurrentFrame = 0;
-        I.sprite = SpriteSheet[CurrentFrame];
+        SR.sprite = SpriteSheet[CurrentFrame];
     }
 
     public void StopRepeat()
@@ -49,12 +49,12 @@ public class SpriteAnimator : MonoBehaviour
         if (CurrentFrame == TotalFrames && !PlayOnce)
         {
             CurrentFrame = 0;
-            I.sprite = SpriteSheet[CurrentFrame];
+            SR.sprite = SpriteSheet[CurrentFrame];
         }
         else if (CurrentFrame != TotalFrames)
         {
             CurrentFrame += 1;
-            I.sprite = SpriteSheet[CurrentFrame];
+            SR.sprite = SpriteSheet[CurrentFrame];
         }
         else
         {
